@@ -115,7 +115,7 @@ public class ScreenController : MonoBehaviour {
 
 	public void HideCurrentScreen(Bundle bundle)
 	{
-		if (screenStack.Peek().gameObject.activeSelf)
+		if (screenStack.Count > 1 && screenStack.Peek().gameObject.activeSelf)
 		{
 			screenStack.Peek().gameObject.SetActive(false);
 		}

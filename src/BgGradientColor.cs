@@ -1,0 +1,5 @@
+public class BgGradientColor
+{
+    public string fromColor;
+    public string toColor;
+}

@@ -1,0 +1,5 @@
+public class IconEntity
+{
+    public int iconType;
+    public int color;
+}
