@@ -38,8 +38,8 @@ public class IconsPanel : MonoBehaviour {
             int iconType = iconList[i].iconType;
             int colorIndex = iconList[i].color;
 
-            x = Math.Cos(i * (360 / iconList.Count) * (Math.PI/180)) * r;
-            y = Math.Sin(i * (360 / iconList.Count) * (Math.PI/180)) * r;
+            x = Math.Cos(i * (360.0 / iconList.Count) * (Math.PI/180)) * r;
+            y = Math.Sin(i * (360.0 / iconList.Count) * (Math.PI/180)) * r;
 
             GameObject item1 = (GameObject)Instantiate(Resources.Load("prefabs/IconImagePrefab"));
             item1.GetComponent<RectTransform>().sizeDelta = new Vector2(size, size);

@@ -63,7 +63,7 @@ public class ScreenController : MonoBehaviour {
        
         for (int i = 0; i < screenStack.Count; i++)
         {
-            screenStack.Peek().OnHideScreen();
+            screenStack.ToArray()[i].OnHideScreen();
         }
         screenStack.Clear();
 
