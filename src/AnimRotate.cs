@@ -15,11 +15,11 @@ public class AnimRotate : MonoBehaviour
         
     }
 
-    public void SetupAnim(int animCount, float speedCount, int directionCount)
+    public void SetupAnim(int animCount, float animSpeed, int animDirection)
     {
         count = animCount;
-        speed = speedCount;
-        direction = directionCount;
+        speed = animSpeed;
+        direction = animDirection;
     }
 
     public void StartAnim(Action<bool> animationEnd)
@@ -31,10 +31,10 @@ public class AnimRotate : MonoBehaviour
             gameObject.SetActive(true);
 
             var mySequence = DOTween.Sequence();
-            var tween1 = gameObject.transform.DORotate(new Vector3(0, 0, 360 * direction), speed, RotateMode.FastBeyond360)
+            var rotateTween = gameObject.transform.DORotate(new Vector3(0, 0, 360 * direction), speed, RotateMode.FastBeyond360)
                                               .SetEase(Ease.Linear);
 
-            mySequence.Append(tween1).
+            mySequence.Append(rotateTween).
                        SetLoops(count)
                        .OnComplete(AnimationEndCallback);
             isAnimStarted = true;

@@ -28,16 +28,16 @@ public class ColliderLine : MonoBehaviour
             currentColor.a = 1;
             image.color = currentColor;
 
-            StartLeanAnimation(other.GetComponent<RectTransform>());
+            StartFadeAnimation(other.GetComponent<RectTransform>());
         }
     }
 
-    private void StartLeanAnimation(RectTransform button)
+    private void StartFadeAnimation(RectTransform icon)
     {
         var mySequence = DOTween.Sequence();
-        var tween2 = button.GetComponent<Image>().DOFade(0, 2f);
+        var fadeTween = icon.GetComponent<Image>().DOFade(0, 2f);
 
-        mySequence.Append(tween2).
+        mySequence.Append(fadeTween).
                     SetLoops(1);
     }
 

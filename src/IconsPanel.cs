@@ -41,18 +41,18 @@ public class IconsPanel : MonoBehaviour {
             x = Math.Cos(i * (360.0 / iconList.Count) * (Math.PI/180)) * r;
             y = Math.Sin(i * (360.0 / iconList.Count) * (Math.PI/180)) * r;
 
-            GameObject item1 = (GameObject)Instantiate(Resources.Load("prefabs/IconImagePrefab"));
-            item1.GetComponent<RectTransform>().sizeDelta = new Vector2(size, size);
-            item1.transform.SetParent(iconsPanel.transform, false);
-            item1.transform.localPosition = new Vector2((float)x, (float)y);
-            item1.GetComponent<Image>().sprite = ResourceController.Instance.GetSprites()[iconType];
+            GameObject icon = (GameObject)Instantiate(Resources.Load("prefabs/IconImagePrefab"));
+            icon.GetComponent<RectTransform>().sizeDelta = new Vector2(size, size);
+            icon.transform.SetParent(iconsPanel.transform, false);
+            icon.transform.localPosition = new Vector2((float)x, (float)y);
+            icon.GetComponent<Image>().sprite = ResourceController.Instance.GetSprites()[iconType];
             color = ColorHelper.HexToColor(ResourceController.Instance.GetIconColorList()[colorIndex]);
             color.a = 0f;
-            item1.GetComponent<Image>().color = color;
-            item1.GetComponent<PrefabIconImage>().Init(iconList[i]);
-            item1.GetComponent<PrefabIconImage>().SetImageColor(color);
-            iconObjects.Add(item1.GetComponent<PrefabIconImage>());
-            item1.name = "iconPrefab" + iconType;
+            icon.GetComponent<Image>().color = color;
+            icon.GetComponent<PrefabIconImage>().Init(iconList[i]);
+            icon.GetComponent<PrefabIconImage>().SetImageColor(color);
+            iconObjects.Add(icon.GetComponent<PrefabIconImage>());
+            icon.name = "iconPrefab" + iconType;
             angleList.Add(i * 72 + 10);
         }
     }

@@ -7,7 +7,7 @@ public class QuadrImageColliderLine : MonoBehaviour
     private int count;
     private float speed;
     private int direction;
-    private int widhtOfPanel;
+    private int widthOfPanel;
     private bool IsEnable = false;
 
     void Start()
@@ -19,12 +19,12 @@ public class QuadrImageColliderLine : MonoBehaviour
     {
     }
 
-    public void InitLine(int count, float speed, int direction, int widhtOfPanel)
+    public void InitLine(int count, float speed, int direction, int widthOfPanel)
     {
         this.count = count;
         this.speed = speed;
         this.direction = direction;
-        this.widhtOfPanel = widhtOfPanel;
+        this.widthOfPanel = widthOfPanel;
     }
 
     void OnDisable()
@@ -63,7 +63,7 @@ public class QuadrImageColliderLine : MonoBehaviour
         this.gameObject.GetComponent<RectTransform>().anchoredPosition = new Vector3(0, 0, 0);
         isAnimationStarted = true;
         var mySequence = DOTween.Sequence();
-        mySequence.Insert(0f, gameObject.transform.DOLocalMoveX(widhtOfPanel / 2, speed));
+        mySequence.Insert(0f, gameObject.transform.DOLocalMoveX(widthOfPanel / 2, speed));
         mySequence.SetLoops(count, LoopType.Yoyo).OnComplete(AnimationEndCallback);
     }
 
