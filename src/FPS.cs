@@ -14,8 +14,7 @@ public class FPS : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        var deltaTime = Time.deltaTime;
-        double fps = 1.0 / deltaTime;
+        double fps = 1.0 / Time.deltaTime;
         fpsText.text = "FPS: " + fps;
     }
 }
