@@ -61,9 +61,9 @@ public class ScreenController : MonoBehaviour {
     public void ShowScreen(string screenName, Bundle bundle)
     {
        
-        for (int i = 0; i < screenStack.Count; i++)
+        foreach (var screen in screenStack)
         {
-            screenStack.ToArray()[i].OnHideScreen();
+            screen.OnHideScreen();
         }
         screenStack.Clear();
 
